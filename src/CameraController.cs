@@ -12,9 +12,8 @@ public class CameraController : MonoBehaviour
     // Update is called once per frame
     void Update() 
     { 
-        // The move is not scaled by deltaTime, so speed depends on frame rate.
         transform.Translate(
-            Input.GetAxis("Horizontal"), 0, Input.GetAxis("Vertical")
+            Input.GetAxis("Horizontal") * Time.deltaTime, 0, Input.GetAxis("Vertical") * Time.deltaTime
         );
     }
 }

@@ -26,6 +26,7 @@ public class SecondLevel : MonoBehaviour
     {
         _firstPersonCamera = FindObjectOfType<MainController>().FirstPersonCamera;
         dorroDorAudioManager = FindObjectOfType<DORRODORAudioManager>();
+        dorroDorAudioManager.OnSpeechDone += ActionAfterSpeech;
         dorroDorAudioManager.PlayDORRODORSpeech(DORRODORAudioManager.DORRODORSpeech.cathederal_search_clue, true);
     }
 
