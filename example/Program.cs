@@ -80,7 +80,7 @@ public static class Program
         Input.axes["Vertical"] = 2;
         Step("Walking for a second", 1);
         Input.axes.Clear();
-        FindObjectOfType<DimensialTransport>().gameObject.SendMessage("OnTriggerEnter", FindObjectOfType<Collider>());
+        FindObjectOfType<DimensialTransport>().gameObject.SendMessage("OnTriggerEnter", FindObjectOfType<Camera>().gameObject.GetComponent<Collider>());
         Step("Through the portal");
         FindObjectOfType<ScreenShotButton>().imageButton.onClick.Invoke();
         Step("Screenshot clicked");

@@ -9,9 +9,9 @@ public static class NativeGallery
 
     public static Permission permission = Permission.ShouldAsk;
 
-    public static Permission CheckPermission() { return permission; }
+    public static Permission CheckPermission() => permission;
 
-    public static void OpenSettings() { Console.WriteLine("NativeGallery: settings opened"); }
+    public static void OpenSettings() => Console.WriteLine("NativeGallery: settings opened");
 
     public static Permission SaveImageToGallery(Texture2D image, string album, string fileName)
     {

@@ -1,6 +1,4 @@
 // Stand-in for Unity's UI and its events.
-using UnityEngine.Events;
-
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
@@ -14,7 +12,7 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.UI
 {
-    public class Button : Component { public UnityEvent onClick = new(); }
+    public class Button : Component { public Events.UnityEvent onClick = new(); }
     public class Text : Component { public string text; }
     public class Image : Component { public Sprite sprite; }
 }
