@@ -15,8 +15,9 @@ public static class Program
         camera.gameObject.AddComponent<CameraController>();
         camera.gameObject.AddComponent<Collider>();
         Add<MainController>("MainController").FirstPersonCamera = camera;
-        Add<DetectedPlaneGenerator>("Planes").DetectedPlanePrefab = Engine.Prefab("Plane");
-        FindObjectOfType<DetectedPlaneGenerator>().DetectedPlanePrefab.AddComponent<DetectedPlaneVisualizer>();
+        GameObject plane = Engine.Prefab("Plane");
+        plane.AddComponent<DetectedPlaneVisualizer>();
+        Add<DetectedPlaneGenerator>("Planes").DetectedPlanePrefab = plane;
         Add<PositionStabilizerMainDORRODOR>("DORRODOR").transform.position = new Vector3(1, -1, 3);
         AudioManager audio = Add<AudioManager>("Audio");
         audio.Source = audio.gameObject.AddComponent<AudioSource>();
