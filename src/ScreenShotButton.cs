@@ -18,8 +18,6 @@ public class ScreenShotButton : MonoBehaviour
         if (NativeGallery.CheckPermission() != NativeGallery.Permission.Denied)
         {
             StartCoroutine(TakeScreenshotAndSave());
-            // The toast appears right away, before the coroutine has captured or saved anything.
-            AndroidMessages.ShowAndroidMessage("Screenshot saved !");
         }
         else
         {
@@ -37,7 +35,10 @@ public class ScreenShotButton : MonoBehaviour
         ss.Apply();
 
         // Save the image to Gallery/Photos
-        Debug.Log("Permission result: " + NativeGallery.SaveImageToGallery( ss, "GalleryTest", "Myimg.png" ) );
+        NativeGallery.Permission result = NativeGallery.SaveImageToGallery( ss, "GalleryTest", "Myimg.png" );
+        Debug.Log("Permission result: " + result );
+        if (result == NativeGallery.Permission.Granted)
+            AndroidMessages.ShowAndroidMessage("Screenshot saved !");
 
         // To avoid memory leaks
         Destroy( ss );

@@ -172,8 +172,8 @@ public class TourTests
         if (Directory.Exists("GalleryTest")) Directory.Delete("GalleryTest", true);
         NativeGallery.permission = permission;
         FindObjectOfType<ScreenShotButton>().imageButton.onClick.Invoke();
-        Assert.Contains(shown, _output.ToString());
         Engine.Frame();
+        Assert.Contains(shown, _output.ToString());
         Assert.Equal(saved, File.Exists("GalleryTest/Myimg.png"));
     }
 
