@@ -157,19 +157,17 @@ public class LevelManager : MonoBehaviour
             // 5 forward in anchor space, scaled by the anchor.
             _raycastObject.transform.position = _mainController.GetImageAnchor().transform.position;
             _raycastObject.transform.localPosition = new Vector3(
-                ((_raycastObject.transform.localPosition.x + CathederalRaycastPosition.x)),
-                ((_raycastObject.transform.localPosition.y + CathederalRaycastPosition.y)),
-                ((_raycastObject.transform.localPosition.z + CathederalRaycastPosition.z)
-                )
+                _raycastObject.transform.localPosition.x + CathederalRaycastPosition.x,
+                _raycastObject.transform.localPosition.y + CathederalRaycastPosition.y,
+                _raycastObject.transform.localPosition.z + CathederalRaycastPosition.z
             );
             _jesusObject = Instantiate(JesusPrefab, _mainController.GetImageAnchor().transform);
             _jesusObject.transform.position = _mainController.GetImageAnchor().transform.position;
             _jesusObject.transform.rotation = JesusPrefab.transform.rotation;
             _jesusObject.transform.localPosition = new Vector3(
-                ((_jesusObject.transform.localPosition.x + CathederalRaycastPosition.x)),
-                ((_jesusObject.transform.localPosition.y + CathederalRaycastPosition.y)),
-                ((_jesusObject.transform.localPosition.z + CathederalRaycastPosition.z)
-                )
+                _jesusObject.transform.localPosition.x + CathederalRaycastPosition.x,
+                _jesusObject.transform.localPosition.y + CathederalRaycastPosition.y,
+                _jesusObject.transform.localPosition.z + CathederalRaycastPosition.z
             );
         }
         else if (index == LevelManager.Level_Third)
@@ -179,10 +177,9 @@ public class LevelManager : MonoBehaviour
             }
             _raycastObject.transform.position = _mainController.GetImageAnchor().transform.position;
             _raycastObject.transform.localPosition = new Vector3(
-                ((_raycastObject.transform.localPosition.x + TheatreRaycastPosition.x)),
-                ((_raycastObject.transform.localPosition.y + TheatreRaycastPosition.y)),
-                ((_raycastObject.transform.localPosition.z + TheatreRaycastPosition.z)
-                )
+                _raycastObject.transform.localPosition.x + TheatreRaycastPosition.x,
+                _raycastObject.transform.localPosition.y + TheatreRaycastPosition.y,
+                _raycastObject.transform.localPosition.z + TheatreRaycastPosition.z
             );
         }
         else
@@ -193,10 +190,9 @@ public class LevelManager : MonoBehaviour
             Instantiate(RaycastPrefabSmall, _mainController.GetImageAnchor().transform);
             _raycastObjectSmall.transform.position = _mainController.GetImageAnchor().transform.position;
             _raycastObjectSmall.transform.localPosition = new Vector3(
-                ((_raycastObjectSmall.transform.localPosition.x + TheatreRaycastFinalPosition.x)),
-                ((_raycastObjectSmall.transform.localPosition.y + TheatreRaycastFinalPosition.y)),
-                ((_raycastObjectSmall.transform.localPosition.z + TheatreRaycastFinalPosition.z)
-                )
+                _raycastObjectSmall.transform.localPosition.x + TheatreRaycastFinalPosition.x,
+                _raycastObjectSmall.transform.localPosition.y + TheatreRaycastFinalPosition.y,
+                _raycastObjectSmall.transform.localPosition.z + TheatreRaycastFinalPosition.z
             );
         }
     }
