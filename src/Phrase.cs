@@ -1,4 +1,7 @@
-using System;using System.Collections;using System.Collections.Generic;using UnityEngine;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
 using UnityEngine.UI;
 
 [Serializable]
